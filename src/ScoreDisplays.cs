@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ScoreDisplays : MonoBehaviour {
+    int scorePosMod = 25;
+    int scorePosModAlltime = 25;
+
+    void Start () {
+    }
+}
